@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class CharacterBase : ScriptableObject
+{
+   public abstract void Attack();
+}

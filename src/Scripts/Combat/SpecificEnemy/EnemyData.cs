@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EnemyData : CharacterData
+{
+    public override void Attack() {
+        base.Attack();
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PlayerData : CharacterData
+{
+    public override void Attack() {
+        base.Attack();
+    }
+}
