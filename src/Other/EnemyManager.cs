@@ -1,5 +1,4 @@
 using Oblavia.Utils;
-using MEC;
 using UnityEngine;
 
 public class EnemySpawnTesting : MonoBehaviour
@@ -45,7 +44,7 @@ public class EnemySpawnTesting : MonoBehaviour
         {
             for (int i = 0; i < 10; i++) {
                 RoadData randomRoadData = _tileManager._roadDatas[Random.Range(0, _tileManager._roadDatas.Count)];
-                if (EnemySlotManager.instance._enemySlots.Count >= randomRoadData.enemyPositions.Count)
+                if (randomRoadData.enemies.Count >= randomRoadData.enemyPositions.Count)
                 {
                     i = 0;
                 }
@@ -67,11 +66,10 @@ public class EnemySpawnTesting : MonoBehaviour
     {
         foreach(RoadData roadData in _tileManager._roadDatas)
         {
-            if (EnemySlotManager.instance._enemySlots.Count < roadData.enemyPositions.Count)
+            if (roadData.enemies.Count < roadData.enemyPositions.Count)
             {
                 return false;
             }
-            return true;
         }
         return true;
     }

@@ -65,10 +65,11 @@ public class EnemySlotManager : MonoBehaviour
     {
         foreach (EnemySlot enemySlot in _enemySlots)
         {
-            if (enemySlot == enemy)
+            if (enemySlot.enemy == enemy)
             {
                 _enemySlots.Remove(enemySlot);
-                Destroy(enemySlot);
+                Destroy(enemySlot.gameObject);
+                return;
             }
         }
     }

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Oblavia.Utils;
-using TMPro;
 using Input = UnityEngine.Input;
 
 [RequireComponent(typeof(Player))]

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Oblavia.Tools;
 
 public class Enemy : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Oblavia.Utils;
-using Oblavia.Tools;
 
 [RequireComponent(typeof(PlayerStats), typeof(PlayerCombat))] 
 public class Player : MonoBehaviour

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 [System.Serializable]
@@ -9,7 +10,7 @@ public class Stat
     private List<int> modifiers = new List<int>();
 
     public int GetValue() {
-        return baseValue;
+        return baseValue + modifiers.Sum();
     }
 
     public void SetValue(int value) {

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ProgressBar : MonoBehaviour
+{
+    public int maximum;
+    public int current;
+}
