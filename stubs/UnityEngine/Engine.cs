@@ -117,11 +117,12 @@ namespace UnityEngine
         }
 
         // an instantiated hierarchy joins the scene and wakes at once
-        internal static void Enter(GameObject root)
+        internal static GameObject Enter(GameObject root)
         {
             List<GameObject> tree = root.Tree().ToList();
             foreach (GameObject g in tree) Add(g);
             foreach (GameObject g in tree) Wake(g);
+            return root;
         }
 
         internal static void Wake(GameObject g)

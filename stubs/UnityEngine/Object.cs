@@ -21,16 +21,21 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static GameObject Instantiate(GameObject original) => Clone(original, null);
+        public static GameObject Instantiate(GameObject original) => Engine.Enter(Clone(original));
 
-        public static GameObject Instantiate(GameObject original, Transform parent) => Clone(original, parent);
+        public static GameObject Instantiate(GameObject original, Transform parent)
+        {
+            GameObject copy = Clone(original);
+            copy.transform.SetParent(parent, false);
+            return Engine.Enter(copy);
+        }
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            GameObject copy = Clone(original, null);
+            GameObject copy = Clone(original);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            return copy;
+            return Engine.Enter(copy);
         }
 
         // at the end of the frame
@@ -40,15 +45,13 @@ namespace UnityEngine
             Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
 
         // clones the hierarchy; references into it point at the copy, assets stay shared
-        static GameObject Clone(GameObject original, Transform parent)
+        static GameObject Clone(GameObject original)
         {
             var map = new Dictionary<Object, Object>();
             GameObject copy = CopyTree(original, map);
             copy.name = original.name + "(Clone)";
-            foreach (var pair in map.ToList())
+            foreach (var pair in map)
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
-            copy.transform.SetParent(parent, false);
-            Engine.Enter(copy);
             return copy;
         }
 
@@ -78,7 +81,7 @@ namespace UnityEngine
         {
             for (; type != null && type != typeof(Object); type = type.BaseType)
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute))) yield return f;
+                    if (f.IsPublic || f.IsDefined(typeof(SerializeField))) yield return f;
         }
 
         static void CopyFields(object from, object to, Dictionary<Object, Object> map)
