@@ -60,21 +60,30 @@ public class SceneJobTests
     }
 
     [Fact]
-    public void RoadIsAClosedLoopInsideTheView()
+    public void RoadIsAClosedLoopInsideTheGrid()
     {
-        Play.Load("Expedition");
-        List<GameObject> tiles = Tiles._roadTiles;
-        Assert.True(tiles.Count > 20);
-        for (int i = 0; i < tiles.Count; i++)
+        foreach (float scale in new[] { 1, 0.5f })
         {
-            Vector3 here = tiles[i].transform.position, step = tiles[(i + 1) % tiles.Count].transform.position - here;
-            Assert.Equal(1, Math.Abs(step.x) + Math.Abs(step.y), 3);
-            Assert.InRange(here.x, -80 / 9f, 80 / 9f - 1);
-            Assert.InRange(here.y, -5, 4);
-            Assert.Single(tiles, t => t.transform.position == here);
-            Assert.Same(tiles[i].GetComponent<RoadData>(), Tiles._roadDatas[i]);
+            Play.Load("Expedition");
+            if (scale != 1)
+            {
+                Scenes.assets.gameScale.SetValue(scale);
+                Engine.Load("Expedition");
+                Engine.Frame();
+            }
+            List<GameObject> tiles = Tiles._roadTiles;
+            Assert.True(tiles.Count > 20);
+            for (int i = 0; i < tiles.Count; i++)
+            {
+                Vector3 here = tiles[i].transform.position, step = tiles[(i + 1) % tiles.Count].transform.position - here;
+                Assert.Equal(scale, Math.Abs(step.x) + Math.Abs(step.y), 3);
+                Assert.InRange(here.x, 1 - 80 / 9f, 1 - 80 / 9f + 13 * scale);
+                Assert.InRange(here.y, -5, -5 + 7 * scale);
+                Assert.Single(tiles, t => t.transform.position == here);
+                Assert.Same(tiles[i].GetComponent<RoadData>(), Tiles._roadDatas[i]);
+            }
+            Assert.Contains("Position already exists!", Play.Printed);
         }
-        Assert.Contains("Position already exists!", Play.Printed);
     }
 
     [Fact]

@@ -172,8 +172,8 @@ public class GenerateRoad : MonoBehaviour
         {
             preferredDirection = Direction.Up;
         }
-        else if (MostRecentTile().x >= pointB.x - 1 && preferredDirection == Direction.Up 
-            && MostRecentTile().y >= pointC.y * cellSize)
+        else if (MostRecentTile().x >= pointB.x - cellSize && preferredDirection == Direction.Up 
+            && MostRecentTile().y >= pointC.y)
         {
             preferredDirection = Direction.Left;
         }
@@ -338,11 +338,11 @@ public class GenerateRoad : MonoBehaviour
 
     private bool AdjacentToCorner()
     {
-        if (MostRecentTile().x >= pointA.x + 1 && MostRecentTile().x <= pointB.x - 1)
+        if (MostRecentTile().x >= pointA.x + cellSize && MostRecentTile().x <= pointB.x - cellSize)
         {
             return false;
         }
-        else if (MostRecentTile().y >= pointA.y + 1 && MostRecentTile().y <= pointC.y - 1)
+        else if (MostRecentTile().y >= pointA.y + cellSize && MostRecentTile().y <= pointC.y - cellSize)
         {
             return false;
         }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
-public class Card : ScriptableObject {
-    public string name;
-    public string description;
-    public Sprite sprite;
+[CreateAssetMenu(fileName = "New Item", menuName = "Inventory/Item")]
+public class Item : ScriptableObject {
+	public new string name = "New Item";
+	public Sprite icon = null;
+	public bool isDefaultItem = false; 
 }
