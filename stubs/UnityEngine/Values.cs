@@ -67,21 +67,6 @@ namespace UnityEngine
 
         public static Quaternion identity => new Quaternion { w = 1 };
 
-        // degrees, turned about z, then x, then y, as unity does
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            double h = Math.PI / 360;
-            float cx = (float)Math.Cos(x * h), sx = (float)Math.Sin(x * h), cy = (float)Math.Cos(y * h),
-                sy = (float)Math.Sin(y * h), cz = (float)Math.Cos(z * h), sz = (float)Math.Sin(z * h);
-            return new Quaternion
-            {
-                x = cy * sx * cz + sy * cx * sz,
-                y = sy * cx * cz - cy * sx * sz,
-                z = cy * cx * sz - sy * sx * cz,
-                w = cy * cx * cz + sy * sx * sz
-            };
-        }
-
         public override string ToString() => $"({x:F5}, {y:F5}, {z:F5}, {w:F5})";
     }
 

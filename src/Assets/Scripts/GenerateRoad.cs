@@ -84,13 +84,11 @@ public class GenerateRoad : MonoBehaviour
     {
         Gizmos.color = Color.yellow;
 
-        Vector3 size = new Vector3(cellSize, cellSize, cellSize);
-        Vector2 diag = new Vector3(cellSize * 0.5f, cellSize * 0.5f);
+        Vector2 diag = new Vector2(cellSize * 0.5f, cellSize * 0.5f);
 
         foreach (Vector3 pos in borderPositions)
         {
-            Vector3 worldPos = new Vector3(pos.x, pos.y, pos.z);
-            Vector2 vector2Pos = new Vector3(pos.x, pos.y);
+            Vector2 vector2Pos = new Vector2(pos.x, pos.y);
 
             if (vector2Pos == pointA || vector2Pos == pointB || vector2Pos == pointC || vector2Pos == pointD)
             {
@@ -235,7 +233,7 @@ public class GenerateRoad : MonoBehaviour
             }
         }
 
-        GameObject roadObject = Instantiate(roadTile, pos, Quaternion.Euler(0, 0, 0));
+        GameObject roadObject = Instantiate(roadTile, pos, Quaternion.identity);
         roadObject.transform.parent = gameObject.transform;
         roadObject.name = ("RoadTile _" + (_tileManager._roadTiles.Count).ToString());
         _tileManager._roadTiles.Add(roadObject);
@@ -274,8 +272,7 @@ public class GenerateRoad : MonoBehaviour
         // create all border corners
         foreach (Vector3 pos in borderPositions)
         {
-            Vector3 worldPos = new Vector3(pos.x, pos.y, pos.z);
-            Vector2 vector2Pos = new Vector3(pos.x, pos.y);
+            Vector2 vector2Pos = new Vector2(pos.x, pos.y);
 
             if (vector2Pos == pointA || vector2Pos == pointB || vector2Pos == pointC || vector2Pos == pointD)
             {
