@@ -33,17 +33,17 @@ public class EnemySlotManager : MonoBehaviour
     {
         GameObject newEnemySlot = Instantiate(enemySlotObject, pos);
 
-        EnemySlot _enemySlot = newEnemySlot.GetComponent<EnemySlot>();
+        EnemySlot enemySlot = newEnemySlot.GetComponent<EnemySlot>();
 
-        if (_enemySlot == null)
+        if (enemySlot == null)
         {
             return;
         }
 
         else
         {
-            _enemySlot.enemy = enemy;
-            enemy.GetComponent<EnemyCombat>().attackProgressBar = _enemySlot.attackBar;
+            enemySlot.enemy = enemy;
+            enemy.GetComponent<EnemyCombat>().attackProgressBar = enemySlot.attackBar;
 
             _enemySlots.Add(newEnemySlot.GetComponent<EnemySlot>());
         }
