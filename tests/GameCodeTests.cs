@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// the jobs that game code calls, on the expedition scene
+// what game code calls, on the expedition scene
 public class GameCodeTests
 {
     [Fact]

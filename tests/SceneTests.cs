@@ -7,8 +7,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// the jobs started from a scene, a key or a click
-public class SceneJobTests
+// what a scene, a key or a click starts
+public class SceneTests
 {
     static TileManager Tiles => Object.FindObjectOfType<TileManager>();
     static LoopManager Loop => LoopManager.instance;
